@@ -20,13 +20,13 @@ public class MainMenuScene : MonoBehaviour
 	public GameObject remove_button,control_setting;
 	bool isDisable;
 	/// <summary>
-	/// Starts false whatever "sound" holds, so the first tap after launch always stores 1 and shows
-	/// the mute sprite.
+	/// Taken from "sound" in Start, so the first tap flips the stored state.
 	/// </summary>
 	bool isMute;
 	void Start ()
 	{
 	    Time.timeScale = 1f;
+		isMute = PlayerPrefs.GetInt("sound") == 1;
 		audio_source = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
 		if (PlayerPrefs.GetInt("sound") == 1)
@@ -58,7 +58,9 @@ public class MainMenuScene : MonoBehaviour
 		// Every menu start sets controls to 2, overriding the earlier choice until changingContols
 		// is called.
 		PlayerPrefs.SetInt("controls",2);
-		
+		// Each menu visit is counted, so every second one shows the rate prompt.
+		PlayerPrefs.SetInt("rateus", PlayerPrefs.GetInt("rateus") + 1);
+		ShowDailoge();
 	}
 	void ShowDailoge()
 	{
