@@ -103,8 +103,8 @@ public static class Scenes
 		var dialog = gc.Gamedialoge = Make("gameDialog", active: false);
 		dialog.Add<Image>();
 		gc.Nextbutton = Make("nextButton", dialog, false);
-		gc.MoneyScore = Make("moneyScore", dialog, false).Add<Text>();
-		gc.TimeScore = Make("timeScore", dialog, false).Add<Text>();
+		gc.MoneyScore = Make("moneyScore", dialog).Add<Text>();
+		gc.TimeScore = Make("timeScore", dialog).Add<Text>();
 		gc.rate_us = Make("rateUsButton", dialog, false);
 		gc.level_complete_retry = Make("completeRetry", dialog, false);
 		gc.level_fail_retry = Make("failRetry", dialog, false);
@@ -165,8 +165,8 @@ public static class Scenes
 		foreach (var name in new[] { "mainParking", "civilianEnd", "rain", "rainEnd", "underWater", "rightView", "leftView", "backView", "piece" }) Zone(name, name);
 		foreach (var name in new[] { "water", "mud" }) Zone(name, name).Add<AudioSource>().mute = true;
 		Zone("raceEnd", "raceEnd", z: 3000);
-		Zone("hurdle", "hurdle", z: 100);
-		Zone("drum", "drum", z: 140);
+		Zone("hurdle", "hurdle", z: 200);
+		Zone("drum", "drum", z: 260);
 		var rank = Make("rank").Add<PlayerRank>();
 		rank.gameObject.Add<SpriteRenderer>();
 		rank.posNos = Enumerable.Range(1, 4).Select(i => Art("rank" + i)).ToArray();

@@ -119,7 +119,7 @@ public class GameController : MonoBehaviour
 
 	public void RateUS()
 	{
-		
+		Application.OpenURL (ConsoliAds.Instance.RateUsURL());
 	}
 
 	public void NextButton()
@@ -239,6 +239,8 @@ public class GameController : MonoBehaviour
 		int current_level_for_score = PlayerPrefs.GetInt("currentLevel");
 		if(PlayerPrefs.GetInt("currentLevel") < 9)
 		{
+			Gamedialoge.SetActive(true);
+			Gamedialoge.GetComponent<Image>().sprite = levelComplete;
 		}
 		else
 		{
@@ -288,7 +290,7 @@ public class GameController : MonoBehaviour
 		Nextbutton.SetActive(false);
 		MoneyScore.gameObject.SetActive(true);
 		timeCalc();
-		MoneyScore.text =  PlayerPrefs.GetInt("currentCash").ToString();
+		MoneyScore.text =  PlayerPrefs.GetInt("Score").ToString();
 		// The sources are paused here, besides the muting in GameOverMessage.
 		for (int i = 0; i < audio_source.Length; i++)
 		{

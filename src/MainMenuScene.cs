@@ -170,6 +170,7 @@ public class MainMenuScene : MonoBehaviour
 	public void changingContols(int controlNo)
 	{
 		PlayerPrefs.SetInt("controls",controlNo);
+		control_check = false;
 		control_setting.SetActive (false);
 	}
 

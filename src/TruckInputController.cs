@@ -27,7 +27,7 @@ public class TruckInputController : MonoBehaviour {
 	  Invoke("resetPosition", 0.5f);
 
 		// When MainMenuScene.control_check is set, button controls (2) are forced once and the
-		// flag is cleared.
+		// flag is cleared; a scheme chosen in the menu's control settings clears it first.
 		if (MainMenuScene.control_check) {
 			PlayerPrefs.SetInt ("controls", 2);
 			MainMenuScene.control_check = false;

@@ -18,8 +18,8 @@ public class underWater : MonoBehaviour
 	void Start ()
 	{
 		under_water = false;
-		// Scene objects are looked up 0.6 seconds later; until postStart runs, waterParticles, gc
-		// and warning_message are unset.
+		// Scene objects are looked up 0.6 seconds later; until postStart runs, waterParticles, gc,
+		// warning_message and truckPower are unset.
 		Invoke("postStart", 0.6f);
 	}
 
@@ -35,6 +35,7 @@ public class underWater : MonoBehaviour
 
 		warning_message= GameObject.Find("warningImage").gameObject;
 		if (!ModeSelection.isFreeMode) {
+			truckPower = GameObject.Find("truckPower").GetComponent<Image>();
 		}
 		warning_message.SetActive(false);
 	}
