@@ -48,8 +48,9 @@ public static class Host
 					var method = button?.components.Select(c => Engine.Method(c.GetType(), w[2])).FirstOrDefault(m => m != null);
 					if (method == null) return "no active " + w[1] + " with " + w[2] + "\n";
 					var p = method.GetParameters();
-					button.SendMessage(w[2], p.Length == 0 ? null : Arg(p[0].ParameterType, w.Length > 3 ? w[3] : ""));
-					break;
+					var arg = p.Length == 0 ? null : Arg(p[0].ParameterType, w.Length > 3 ? w[3] : "");
+					Engine.Frame(Step, () => button.SendMessage(w[2], arg));
+					return "";
 				case "key" when w.Length == 2:
 					if (!Enum.TryParse(w[1], out KeyCode key)) return "unknown key " + w[1] + "\n";
 					Engine.keys.Add(key);
@@ -63,9 +64,9 @@ public static class Host
 					var player = GameObject.FindGameObjectWithTag("Player");
 					var other = GameObject.Find(w[1])?.GetComponent<Collider>();
 					if (player == null || other == null) return "no player truck, or no active " + w[1] + " with a collider\n";
-					if (w[0] == "hit") player.SendMessage("OnCollisionEnter", new Collision { gameObject = other.gameObject });
-					else player.SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", other);
-					break;
+					object contact = w[0] == "hit" ? new Collision { gameObject = other.gameObject } : other;
+					Engine.Frame(Step, () => player.SendMessage(w[0] == "hit" ? "OnCollisionEnter" : w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", contact));
+					return "";
 				case "show":
 					return Show();
 				default:
@@ -73,8 +74,6 @@ public static class Host
 			}
 		}
 		catch (FormatException e) { return e.Message + "\n"; }
-		Frames(1);
-		return "";
 	}
 
 	static object Arg(Type type, string text) =>

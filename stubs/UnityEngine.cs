@@ -62,12 +62,14 @@ namespace UnityEngine
 		static IEnumerable<Component> Live() =>
 			objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToArray().Where(c => c.gameObject.activeInHierarchy);
 
-		public static void Frame(float seconds)
+		/// <summary>One frame; input (a tap or a contact) comes after Start and before Update, as in Unity.</summary>
+		public static void Frame(float seconds, Action input = null)
 		{
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			foreach (var c in Live().Where(c => !c.started)) { c.started = true; Send(c, "Start"); }
+			input?.Invoke();
 			foreach (var c in Live().Where(c => c.started)) Send(c, "Update");
 			foreach (var r in routines.ToArray())
 				if (!r.done && (r.wait -= Time.deltaTime) <= 0) r.Step();

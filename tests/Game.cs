@@ -24,6 +24,10 @@ public abstract class Game
 		foreach (var line in lines) Assert.Equal("", Host.Run(line));
 	}
 
+	/// <summary>Menu, career, garage, level selection, then level n, one second in.</summary>
+	protected static void ToLevel(int n) => Play("tap MainMenu playButton", "tap ModeSelection nextButton", "tap TruckSelection selectButton",
+		"tap LevelSelection levelButtonPressed " + n, "tap LevelSelection SelectBtnClick", "wait 1");
+
 	protected static GameObject Find(string name) => GameObject.Find(name);
 	protected static bool Shown(string name) => GameObject.Find(name) != null;
 	protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
