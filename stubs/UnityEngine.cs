@@ -299,11 +299,11 @@ namespace UnityEngine
 
 	public class AudioSource : Component
 	{
-		public bool mute, paused, playing;
+		public bool mute, paused;
 		public float volume = 1;
 		public AudioClip lastClip;
-		public void Play() { playing = true; paused = false; }
-		public void Stop() => playing = false;
+		public void Play() => paused = false;
+		public void Stop() { }
 		public void Pause() => paused = true;
 		public void UnPause() => paused = false;
 		public void PlayOneShot(AudioClip clip) => lastClip = clip;
