@@ -99,7 +99,7 @@ public static class Host
 		Text t => $" text \"{t.text}\"",
 		Image i => $" image {i.sprite?.name} fill {i.fillAmount:0.###}",
 		SpriteRenderer r => " sprite " + r.sprite?.name,
-		AudioSource a => " audio" + (a.paused ? " paused" : "") + (a.mute ? " muted" : "") + (a.lastClip == null ? "" : " last " + a.lastClip.name),
+		AudioSource a => " audio" + (a.paused ? " paused" : "") + (a.mute ? " muted" : "") + (a.volume != 1 ? " volume " + a.volume : "") + (a.lastClip == null ? "" : " last " + a.lastClip.name),
 		Transform t => t.position.magnitude + t.rotation.eulerAngles.magnitude == 0 ? "" : $" at {t.position} angles {t.rotation.eulerAngles}",
 		Rigidbody b => $" velocity {b.velocity} drag {b.drag} mass {b.mass}" + (b.isKinematic ? " kinematic" : ""),
 		Animation n => n.played == null ? "" : " played " + n.played,

@@ -123,7 +123,7 @@ public static class Scenes
 		gc.TouchSound = Clip("touch");
 		gc.Fail = Clip("fail");
 		gc.Win = Clip("win");
-		Make("LevelManager").Add<Level_Manager>().levels = Enumerable.Range(0, 11).Select(i => Make("level" + i, active: false)).ToArray();
+		Make("LevelManager").Add<Level_Manager>().levels = Enumerable.Range(0, 10).Select(i => Make("level" + i, active: false)).ToArray();
 
 		var camera = Make("Main Camera", tag: "MainCamera");
 		camera.Add<Camera>();

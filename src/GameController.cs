@@ -93,9 +93,9 @@ public class GameController : MonoBehaviour
 	}
 	void Start()
 	{
-		// Silences this object's own source; GameOverMessage and the buttons still use it for
-		// PlayOneShot clips.
-		gameObject.GetComponent<AudioSource>().volume = 0;
+		// PlayOneShot scales its clips by this volume, so the touch, win and fail clips that
+		// GameOverMessage and the buttons play through this source need it above 0.
+		gameObject.GetComponent<AudioSource>().volume = 1;
 		if (PlayerPrefs.GetInt("RemoveAds")==0)
 		{
 			
@@ -261,8 +261,8 @@ public class GameController : MonoBehaviour
 		{
 			PlayerPrefs.SetInt ("levels",PlayerPrefs.GetInt ("levels") + 1);
 		}
-		// Indices 0 to 9 show Next; index 10 or higher hides it.
-		if (PlayerPrefs.GetInt("currentLevel")<10)
+		// Indices 0 to 8 show Next; the last level, index 9, shows the game-end dialog instead.
+		if (PlayerPrefs.GetInt("currentLevel")<9)
 		{
 			Nextbutton.SetActive(true);
 		}

@@ -43,7 +43,8 @@ public class underWater : MonoBehaviour
 	// To update
 	void Update ()
 	{
-		if (under_water) {
+		// Free mode has no power gauge, so nothing drains there.
+		if (under_water && truckPower != null) {
 			
 			time -= Time.deltaTime;
 			// Drains per frame, not per second, so the rate follows the frame rate: a full gauge

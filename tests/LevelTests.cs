@@ -67,6 +67,8 @@ public class LevelTests : Game
 		Assert.Equal(0, Time.timeScale);
 		Play("tap GameController missionOkButton");
 		Assert.True(!Shown("missionDialog") && Shown("pauseButton"));
+		var source = Get<AudioSource>("GameController");
+		Assert.Equal((Controller.TouchSound, 1f), (source.lastClip, source.volume));
 		Assert.Equal(1, Time.timeScale);
 		Play("tap GameController ShowDialoge 7");
 		Assert.False(Shown("missionDialog"));
@@ -90,8 +92,7 @@ public class LevelTests : Game
 
 	[Theory]
 	[InlineData(6, 9, 15000, 9, true)] // bonus for picks above 5; a replayed level unlocks nothing
-	[InlineData(10, 10, 15000, 11, true)] // index 9 shows the game-end dialog, Next still shows
-	[InlineData(11, 11, 15000, 12, false)] // index 10 hides Next
+	[InlineData(10, 10, 15000, 11, false)] // the last level, index 9, shows the game-end dialog and hides Next
 	public void CompletionRules(int level, int unlocked, int bonus, int levelsAfter, bool next)
 	{
 		PlayerPrefs.SetInt("levels", unlocked);

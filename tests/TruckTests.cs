@@ -224,5 +224,11 @@ public class TruckTests : Game
 			"tap TruckInput accelerationDown 1", "wait 2");
 		Assert.Equal(5, Application.loadedLevel);
 		Assert.Equal("24  km/h", Speed);
+		var errors = new System.IO.StringWriter();
+		var stderr = System.Console.Error;
+		System.Console.SetError(errors);
+		Play("enter underWater", "wait 1");
+		System.Console.SetError(stderr);
+		Assert.DoesNotContain("Exception", errors.ToString());
 	}
 }
