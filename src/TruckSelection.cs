@@ -17,7 +17,7 @@ public class TruckSelection : MonoBehaviour {
 	public Text truckPrice;
 	public GameObject locks;
 	private int truck_counter;
-	private int total_turcks;
+	private int total_trucks;
 	private int lock_length;
 	public static int selected_truck;
 	private int[] truck_price;
@@ -26,7 +26,7 @@ public class TruckSelection : MonoBehaviour {
 
 		// Use this for initialization
 		void Start () {
-			total_turcks = trucks.Length;
+			total_trucks = trucks.Length;
 			truck_counter = 0;
 
 			lock_length = locks.transform.childCount;
@@ -66,7 +66,7 @@ public class TruckSelection : MonoBehaviour {
 		public void nextButton(){
 			// Shows the next truck and its specs and hides the previous ones; nothing moves at the
 			// last truck. The index is saved as truckno at once, before any purchase.
-			if (truck_counter < total_turcks-1) {
+			if (truck_counter < total_trucks-1) {
 				truck_counter = truck_counter + 1 ;
 				trucks[truck_counter].SetActive(true);
 
