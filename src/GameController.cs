@@ -33,8 +33,8 @@ public class GameController : MonoBehaviour
 	public GameObject[] trucks;
 
 	private int score;
-	AudioListener As;
-	SpriteRenderer Sp;
+	AudioListener audio_listener;
+	SpriteRenderer sprite_renderer;
 	public static int[] timePerLevel;
 
 	/// <summary>
@@ -56,12 +56,12 @@ public class GameController : MonoBehaviour
 	{
 		// Only the truck whose index equals TruckSelection.selected_truck is activated; the others
 		// keep their scene state, and an out-of-range index activates none.
-		int trucksNos = TruckSelection.selected_truck;
+		int selectedTruck = TruckSelection.selected_truck;
 		for (int i = 0; i < trucks.Length; i++)
 			{
-				if (trucksNos == i)
+				if (selectedTruck == i)
 				{
-					trucks[trucksNos].SetActive (true);
+					trucks[selectedTruck].SetActive (true);
 				}
 				
 			}
@@ -104,7 +104,7 @@ public class GameController : MonoBehaviour
 		// A scene reloaded from a dialog may start with timeScale 0, so it is reset here.
 		Time.timeScale = 1f;
 		isGameover = false;
-		As = GameObject.Find("Main Camera").GetComponent<AudioListener>();
+		audio_listener = GameObject.Find("Main Camera").GetComponent<AudioListener>();
 		level_manager  = GameObject.Find("LevelManager").GetComponent<Level_Manager>();
 	}
 

@@ -79,34 +79,34 @@ public class LevelSelectionSceneScriptLatest : MonoBehaviour
 	public static int levelselected = 1;
 
 	/// <summary>
-	/// temp is zero-based; level temp is open only while temp &lt; unlockedLevels, and its scene is
-	/// temp + 2 in build order, e.g. temp 0 loads scene 2.
+	/// levelIndex is zero-based; the level is open only while levelIndex &lt; unlockedLevels, and
+	/// its scene is levelIndex + 2 in build order, e.g. index 0 loads scene 2.
 	/// </summary>
-	public void CheckLevelLocked (int temp)
+	public void CheckLevelLocked (int levelIndex)
 	{
 		Debug.Log (unlockedLevels);
         GetComponent<AudioSource>().PlayOneShot(sound_touch);
-		if (temp < unlockedLevels) {
+		if (levelIndex < unlockedLevels) {
 			 if ( Application.platform == RuntimePlatform.Android && !Application.isEditor) 
             {
             }
 			
-			PlayerPrefs.SetInt ("level", (temp + 1));
+			PlayerPrefs.SetInt ("level", (levelIndex + 1));
 			PlayerPrefs.Save ();
 					
 			loading.SetActive(true);
-			Application.LoadLevel (temp+2);
+			Application.LoadLevel (levelIndex+2);
 			
 		} else {
-			Debug.Log (temp);
+			Debug.Log (levelIndex);
 		}
 	}
 	
-	public void LevelLockDisplay(int temp)
+	public void LevelLockDisplay(int unlocked)
 	{
 		 // Indices from the unlock count upward are locked; with 3 unlocked, locks 3 and above
 		 // show.
-		 for (int i = temp; i < Locks.Length; i++)
+		 for (int i = unlocked; i < Locks.Length; i++)
 		{
 			Locks[i].SetActive (true);
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Level_Manager : MonoBehaviour
 {
-	private int curren_level;
+	private int current_level;
 	[HideInInspector]
 	public int Play_level;
 
@@ -19,8 +19,8 @@ public class Level_Manager : MonoBehaviour
 	{
 		if (GameController.isRestartButton)
 		{
-			curren_level = PlayerPrefs.GetInt("currentLevel");
-		activatingLevels(curren_level);
+			current_level = PlayerPrefs.GetInt("currentLevel");
+		activatingLevels(current_level);
 		// Cleared so the next normal entry from the selection screen uses levelselected again.
 		GameController.isRestartButton = false;
 		Debug.Log ("from level restart and next");
@@ -29,10 +29,10 @@ public class Level_Manager : MonoBehaviour
 		{
 			Play_level = LevelSelectionSceneScriptLatest.levelselected;
 
-			curren_level = Play_level - 1;
-			PlayerPrefs.SetInt ("currentLevel",curren_level);
+			current_level = Play_level - 1;
+			PlayerPrefs.SetInt ("currentLevel",current_level);
 			Debug.Log ("current lever from level manager  " + PlayerPrefs.GetInt ("currentLevel"));
-			activatingLevels(curren_level);
+			activatingLevels(current_level);
 		}
 		
 		

@@ -60,9 +60,9 @@ public class MainMenuScene : MonoBehaviour
 		PlayerPrefs.SetInt("controls",2);
 		// Each menu visit is counted, so every second one shows the rate prompt.
 		PlayerPrefs.SetInt("rateus", PlayerPrefs.GetInt("rateus") + 1);
-		ShowDailoge();
+		ShowDialoge();
 	}
-	void ShowDailoge()
+	void ShowDialoge()
 	{
 		// Only the value 2 passes this check, so the else branch below is never reached.
 		if (PlayerPrefs.GetInt("rateus")>1 && PlayerPrefs.GetInt("rateus")<3)

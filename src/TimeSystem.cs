@@ -26,11 +26,11 @@ public class TimeSystem : MonoBehaviour {
 			time -= Time.deltaTime;
 		 	// 350 seconds shows as 05:50 (350/60 truncates to 5, 350%60 is 50).
 		 	float minutes = time/60; 
-			 int years = (int)minutes;
+			 int min = (int)minutes;
 			 float seconds = time%60;
 			 int sec = (int)seconds;
 			 secFormat = sec;
-			timeFormat = string.Format("{0:00}:{1:00}", years, sec);
+			timeFormat = string.Format("{0:00}:{1:00}", min, sec);
 			timer.text = string.Empty + timeFormat;
 			// Clearing check stops the countdown so GameOverMessage(1) fires only once.
 			if(time<=0)

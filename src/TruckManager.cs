@@ -18,7 +18,7 @@ public class TruckManager : MonoBehaviour {
 
 	public AudioClip collapse_sound;
 	private Rigidbody rb;
-	private RaceUI rm;
+	private RaceUI race_ui;
 	private RaceManager race_manager;
 	private GameObject controls;
 	private GameObject standings_names;
@@ -40,7 +40,7 @@ public class TruckManager : MonoBehaviour {
 		water_splash.SetActive (false);
 		isWater = false;
 		truckSpeed = GameObject.Find("truckSpeed").GetComponent<Text>();
-		rm = GameObject.Find ("Race UI").GetComponent<RaceUI>();
+		race_ui = GameObject.Find ("Race UI").GetComponent<RaceUI>();
 		race_manager = GameObject.Find ("Race Manager").GetComponent<RaceManager> ();
 
 		// Controls and standings stay hidden for the first 4 seconds, then enableControls shows
@@ -136,7 +136,7 @@ public class TruckManager : MonoBehaviour {
 		// Reaching raceEnd finishes the race through GameOverMessage(2).
 		if (col.gameObject.tag == "raceEnd") {
 			
-			Debug.Log ("game over player position = " + rm.player_position);
+			Debug.Log ("game over player position = " + race_ui.player_position);
 			gc.GameOverMessage(2);
 		}
 	}
