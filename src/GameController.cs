@@ -236,7 +236,6 @@ public class GameController : MonoBehaviour
 		if (PlayerPrefs.GetInt("RemoveAds")==0)
 		{
 		}
-		int current_level_for_score = PlayerPrefs.GetInt("currentLevel");
 		if(PlayerPrefs.GetInt("currentLevel") < 9)
 		{
 			Gamedialoge.SetActive(true);
@@ -270,7 +269,6 @@ public class GameController : MonoBehaviour
 		{
 			Nextbutton.SetActive (false);
 		}
-		int time_current_level = PlayerPrefs.GetInt("time");
 		
 
 
@@ -314,7 +312,6 @@ public class GameController : MonoBehaviour
 	void calcScore(int n)
 	{
 		Debug.Log("n = "+n);
-	   float x = n;
 		
 	}
 	/// <summary>

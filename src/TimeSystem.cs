@@ -31,7 +31,7 @@ public class TimeSystem : MonoBehaviour {
 			 int sec = (int)seconds;
 			 secFormat = sec;
 			timeFormat = string.Format("{0:00}:{1:00}", min, sec);
-			timer.text = string.Empty + timeFormat;
+			timer.text = timeFormat;
 			// Clearing check stops the countdown so GameOverMessage(1) fires only once.
 			if(time<=0)
 			{

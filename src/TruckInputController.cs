@@ -58,7 +58,7 @@ public class TruckInputController : MonoBehaviour {
 	}
 
 	void resetPosition(){
-		reset_truck_position = GameObject.FindGameObjectWithTag("Player").gameObject;
+		reset_truck_position = GameObject.FindGameObjectWithTag("Player");
 		tm = GameObject.FindGameObjectWithTag("Player").GetComponent<TruckManager>();
 		cc = GameObject.FindGameObjectWithTag("Player").GetComponent<CarController>();
 		gc = GameObject.Find("GameController").GetComponent<GameController>();
@@ -94,7 +94,6 @@ public class TruckInputController : MonoBehaviour {
 	}
 
 	public void resetTruckPosition(){
-		float angY = reset_truck_position.transform.rotation.y;
 		// Lifts the truck 3 units and zeroes its Z rotation so it sits upright, keeping the X and
 		// Y angles.
 		reset_truck_position.transform.localPosition = new Vector3 (reset_truck_position.transform.position.x, reset_truck_position.transform.position.y +3 , reset_truck_position.transform.position.z);

@@ -33,7 +33,7 @@ public class TruckManager : MonoBehaviour {
 		gc = GameObject.Find("GameController").GetComponent<GameController>();
 		// The truckPower image is looked up only outside free mode; in free mode it stays null.
 		if (!ModeSelection.isFreeMode) {
-				truckPower = GameObject.Find ("truckPower").gameObject.GetComponent<Image> ();
+				truckPower = GameObject.Find ("truckPower").GetComponent<Image> ();
 		}
 		mud_particles.SetActive (false);
 		tyre_water.SetActive (false);
@@ -45,7 +45,7 @@ public class TruckManager : MonoBehaviour {
 
 		// Controls and standings stay hidden for the first 4 seconds, then enableControls shows
 		// them.
-		controls = GameObject.FindGameObjectWithTag ("controls").gameObject;
+		controls = GameObject.FindGameObjectWithTag ("controls");
 		controls.SetActive (false);
 		standings_names = GameObject.Find ("Standings");
 		standings_names.SetActive (false);

@@ -36,8 +36,8 @@ public class TruckParking : MonoBehaviour {
 		}
 		}
 		void basicInitializations(){
-			parkings = GameObject.Find ("parkings").gameObject;
-			civilians = GameObject.Find ("civilians").gameObject;
+			parkings = GameObject.Find ("parkings");
+			civilians = GameObject.Find ("civilians");
                    	 civilian_parking = parkings.transform.GetChild (0).gameObject;
 			final_parking = parkings.transform.GetChild (1).gameObject;
 			civilian1 = civilians.transform.GetChild (0).gameObject;
@@ -68,8 +68,8 @@ public class TruckParking : MonoBehaviour {
 					// walks them forward while isWalk is true.
 					GetComponent<Rigidbody> ().isKinematic = true;
 					Debug.Log ("in fill amount");
-					civilian1.transform.LookAt(gameObject.transform.GetChild (0).transform);
-					civilian2.transform.LookAt(gameObject.transform.GetChild(0).transform);
+					civilian1.transform.LookAt(transform.GetChild (0));
+					civilian2.transform.LookAt(transform.GetChild (0));
 						civilian1.GetComponent<Animation>().Play("walk");
 						civilian2.GetComponent<Animation>().Play("walk");
 						ui_controls.SetActive (false);
@@ -129,7 +129,7 @@ public class TruckParking : MonoBehaviour {
 			// again.
 			if (col.gameObject.tag == "done") {
 				col.gameObject.tag = "parking";
-				parking.fillAmount = parking.fillAmount -= 0.1f;
+				parking.fillAmount -= 0.1f;
 				parking_counter--;
 			}
 			// Leaving the main or final area empties the bar and hides it.
@@ -143,7 +143,7 @@ public class TruckParking : MonoBehaviour {
 			}
 			if (col.gameObject.tag == "done1") {
 				col.gameObject.tag = "Finish";
-				parking.fillAmount = parking.fillAmount -= 0.1f;
+				parking.fillAmount -= 0.1f;
 				parking_counter--;
 			}
 		}

@@ -33,7 +33,7 @@ public class underWater : MonoBehaviour
 		gc=GameObject.Find("GameController").GetComponent<GameController>();
 		
 
-		warning_message= GameObject.Find("warningImage").gameObject;
+		warning_message= GameObject.Find("warningImage");
 		if (!ModeSelection.isFreeMode) {
 			truckPower = GameObject.Find("truckPower").GetComponent<Image>();
 		}
